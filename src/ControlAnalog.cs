@@ -12,11 +12,7 @@ public class ControlAnalog : MonoBehaviour, IDragHandler, IPointerUpHandler, IPo
 	public Image joystickImg;
 	private Vector3 inputVector;
 
-	/// <summary>
-	/// Lowercase "start" is not a Unity message, so it never runs; bgImg and joystickImg must be
-	/// assigned in the Inspector.
-	/// </summary>
-	void start () {
+	void Start () {
 
 		bgImg = GetComponent<Image> ();
 		joystickImg = transform.GetChild (0).GetComponent<Image> ();
