@@ -400,7 +400,7 @@ namespace UnityEngine {
 
 		public static int Range (int min, int max) => random.Next (min, max);
 
-		public static float Range (float min, float max) => min + (float)random.NextDouble () * (max - min);
+		public static float Range (float min, float max) => min + random.Next (int.MaxValue) / (float)(int.MaxValue - 1) * (max - min);
 	}
 
 	/// <summary>Kept in playerprefs.txt in the working folder, so they last from one run to the next.</summary>

@@ -66,8 +66,11 @@ public class GameTests {
 	static GameObject Named (string name) => Program.Named (name);
 	static string Text (string name) => Named (name).GetComponent<Text> ().text;
 	static bool Shown (string name) => Named (name).activeSelf;
-	static float Yaw () => MathF.Atan2 (Program.Find<cameracontrol> ().transform.forward.x, Program.Find<cameracontrol> ().transform.forward.z) * 180 / MathF.PI;
-	static int Enemies () => Engine.objects.Count (o => o.tag == "momo" && o.activeSelf);
+
+	static float Yaw () {
+		var forward = Program.Find<cameracontrol> ().transform.forward;
+		return MathF.Atan2 (forward.x, forward.z) * 180 / MathF.PI;
+	}
 
 	// Puts the scene's first enemy where the shot goes, or beside it, and fires.
 	static void Shoot (Vector3 at, float wait = 1.4f) {
@@ -330,7 +333,7 @@ public class GameTests {
 		Assert.Equal ("LEVEL 2", Text ("level"));
 		Assert.Equal (1400, scorelevel.score);
 		Assert.True (Shown ("level up"));
-		Assert.Equal (2, Enemies ());
+		Assert.Equal (2, Engine.objects.Count (o => o.tag == "momo" && o.activeSelf));
 		level.jumlahkill = 7;
 		Engine.Step (0.1f);
 		Assert.Equal ("LEVEL 2", Text ("level"));
