@@ -231,7 +231,7 @@ public static class Program {
 			if (text != null) Console.WriteLine ($"  {o.name}: {text.text.Replace ("\n", " / ")}");
 			if (o.tag == "momo") Console.WriteLine ("  enemy at " + o.transform.position);
 		}
-		var shown = panels.Where (p => p.activeInHierarchy && Engine.objects.Contains (p)).Select (p => p.name);
+		var shown = panels.Where (p => p.activeInHierarchy).Select (p => p.name);
 		Console.WriteLine ("  shown: " + string.Join (", ", shown));
 		var cam = GameObject.FindWithTag ("MainCamera");
 		if (cam != null) Console.WriteLine ("  camera forward " + cam.transform.forward);
