@@ -35,6 +35,7 @@ public class DontDestroyInter : MonoBehaviour {
 		if(www.error != null)
 		{
 			StartCoroutine(GetTextFromWWW());
+			yield break;
 		}
 		else
 		{
@@ -67,6 +68,7 @@ public class DontDestroyInter : MonoBehaviour {
 		if(www.text == string.Empty)
 		{
 			StartCoroutine("hitungmundur");
+			yield break;
 		}
 		else
 		{

@@ -37,7 +37,7 @@ public class level : MonoBehaviour {
 			GameObject objectSpawn = Spawning;
 			// Only x and y are random; z stays 0.
 			Vector3 LOKASISPAWN = new Vector3 (Random.Range (-100, 100), Random.Range (-100, 100));
-			transform.position = LOKASISPAWN;
+			objectSpawn.transform.position = LOKASISPAWN;
 			Instantiate (objectSpawn, LOKASISPAWN, transform.rotation);
 		}
 

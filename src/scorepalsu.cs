@@ -48,14 +48,15 @@ public class scorepalsu : MonoBehaviour {
 		if(www.error != null)
 		{
 			StartCoroutine(GetTextFromWWW());
+			yield break;
 		}
 		else
 		{
 			scoreonline = www.text;
 		}
 		
-		// createdURL is static and shared by every instance, so only the first completed fetch
-		// overall requests once more; after that only an empty reply retries.
+		// createdURL is static and shared by every instance, so only the first successful fetch
+		// overall requests once more; after that only an error or an empty reply retries.
 		if (!createdURL) 
 		{
 			StartCoroutine(GetTextFromWWW());
@@ -79,6 +80,7 @@ public class scorepalsu : MonoBehaviour {
 		if(www.text == string.Empty)
 		{
 			StartCoroutine("hitungmundur");
+			yield break;
 		}
 		else
 		{

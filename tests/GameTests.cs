@@ -15,7 +15,7 @@ using Xunit;
 
 public class GameTests {
 
-	static readonly string offline = FreeAddress (), online = Serve ();
+	static readonly string offline = FreeAddress (), online = Serve (FreeAddress ());
 	static StringWriter log;
 
 	static string FreeAddress () {
@@ -27,8 +27,7 @@ public class GameTests {
 	}
 
 	// The game's server: "aktif" for the status, a number for the online high score.
-	static string Serve () {
-		var address = FreeAddress ();
+	static string Serve (string address) {
 		var listener = new HttpListener ();
 		listener.Prefixes.Add (address);
 		listener.Start ();
@@ -91,6 +90,12 @@ public class GameTests {
 	[Fact]
 	public void OnlineStatusStartsTheAdCycleThatOutlivesSceneLoads () {
 		Load ("menu");
+		// The first poll of the status fails; its retry alone goes on.
+		var status = Program.Find<DontDestroyInter> ();
+		Engine.Step (1 / 60f);
+		status.url = FreeAddress ();
+		Engine.Step (1 / 60f);
+		status.url = online + "status";
 		Engine.Step (9.8f);
 		Assert.True (DontDestroyInter.onlineatautidak);
 		Assert.Equal (0, AdmobVNTIS_Interstitial.shown);
@@ -116,6 +121,11 @@ public class GameTests {
 		Assert.Equal (0, AdmobVNTIS_Interstitial.shown);
 		Assert.EndsWith ("ONLINE HIGHSCORE : \nneed internet", Text ("highscore"));
 		Assert.False (Shown ("rate us"));
+		// The server comes up: both polls still run and find it.
+		Serve (offline);
+		Engine.Step (0.1f);
+		Assert.True (DontDestroyInter.onlineatautidak);
+		Assert.EndsWith ("ONLINE HIGHSCORE : \n12800", Text ("highscore"));
 	}
 
 	[Fact]
@@ -331,6 +341,7 @@ public class GameTests {
 		Engine.Step (0.1f);
 		for (int i = 0; i < 4; i++) Shoot (new Vector3 (0, 0, 20));
 		Assert.Equal ("LEVEL 2", Text ("level"));
+		Assert.Equal (Vector3.zero, Named ("level").transform.position);
 		Assert.Equal (1400, scorelevel.score);
 		Assert.True (Shown ("level up"));
 		Assert.Equal (2, Engine.objects.Count (o => o.tag == "momo" && o.activeSelf));
