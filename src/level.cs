@@ -34,11 +34,10 @@ public class level : MonoBehaviour {
 			jumlahkill = 0;
 			cameracontrol.levelup = true;
 
-			GameObject objectSpawn = Spawning;
 			// Only x and y are random; z stays 0.
 			Vector3 LOKASISPAWN = new Vector3 (Random.Range (-100, 100), Random.Range (-100, 100));
-			objectSpawn.transform.position = LOKASISPAWN;
-			Instantiate (objectSpawn, LOKASISPAWN, transform.rotation);
+			Spawning.transform.position = LOKASISPAWN;
+			Instantiate (Spawning, LOKASISPAWN, transform.rotation);
 		}
 
 
