@@ -146,11 +146,11 @@ public class cameracontrol : MonoBehaviour {
 						}
 
 						if (atas != true || bawah != true) {
-								if (kanan == true && kanan == true) {
+								if (kanan == true) {
 										transform.Rotate (new Vector3 (0, 0.1f * SpeedUp / 2, 0));
 								}
 			
-								if (kiri == true && kiri == true) {
+								if (kiri == true) {
 										transform.Rotate (new Vector3 (0, -0.1f * SpeedUp / 2, 0));
 								}
 						}
