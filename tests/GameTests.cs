@@ -15,7 +15,7 @@ using Xunit;
 
 public class GameTests {
 
-	static readonly string offline = FreeAddress (), online = Serve (FreeAddress ());
+	static readonly string online = Serve (FreeAddress ());
 	static StringWriter log;
 
 	static string FreeAddress () {
@@ -42,7 +42,7 @@ public class GameTests {
 	}
 
 	// A fresh start: no objects, the scripts' statics and the stand-ins' records cleared, then the scene.
-	static void Load (string scene, bool server = true) {
+	static void Load (string scene, string server = null) {
 		Engine.objects.Clear ();
 		foreach (var t in typeof (level).Assembly.GetTypes ().Where (t => t.IsSubclassOf (typeof (MonoBehaviour))))
 			foreach (var f in t.GetFields (BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic)) f.SetValue (null, null);
@@ -52,7 +52,7 @@ public class GameTests {
 		Time.timeScale = 1;
 		PlayerPrefs.DeleteAll ();
 		Console.SetOut (log = new StringWriter ());
-		Program.Scenes (server ? online : offline);
+		Program.Scenes (server ?? online);
 		Application.LoadLevel (scene);
 		Engine.Step (1 / 60f);
 	}
@@ -113,7 +113,8 @@ public class GameTests {
 
 	[Fact]
 	public void WithoutTheServerTheMenuStaysOfflineWithNoAdsNorRateUs () {
-		Load ("menu", false);
+		var offline = FreeAddress ();
+		Load ("menu", offline);
 		Reload ("menu");
 		Reload ("menu");
 		Engine.Step (15);
